@@ -143,9 +143,21 @@ namespace Hex2Byte
             {
                 queue.Dequeue(); // remove +
             }
+            // BCD digits, '*' as A and '#' as B, cut to the 20 that the field holds.
+            string digits = new string(queue.ToArray()).Replace('*', 'A').Replace('#', 'B');
+            if (digits.Length > 20) digits = digits.Substring(0, 20);
+            digits = digits.PadRight(digits.Length + digits.Length % 2, 'F');
 
+            StringBuilder strBuild = new StringBuilder();
+            strBuild.Append((digits.Length / 2 + 1).ToString("X2"));
+            strBuild.Append(first == '+' ? "91" : "81");
+            for (int i = 0; i < digits.Length; i += 2)
+            {
+                strBuild.Append(digits[i + 1]).Append(digits[i]);
+            }
 
-            return "";
+            // Unused BCD bytes, then the capability/configuration and extension1 identifiers, are FF.
+            return strBuild.ToString().PadRight(28, 'F');
         
         }
 

@@ -43,5 +43,18 @@ namespace Hex2Byte.Tests
             Assert.Equal("4142434445464748494A4B4C4D4E4F50", HexByte.ComposeName("ABCDEFGHIJKLMNOPQ"));
             Assert.Equal("8003A9006D00650067006100310032FF", HexByte.ComposeName("\u03A9mega123"));
         }
+
+        [Fact]
+        public void ComposeNumber_InternationalAndNational()
+        {
+            Assert.Equal("0891683108108300F0FFFFFFFFFF", HexByte.ComposeNumber("+8613800138000"));
+            Assert.Equal("0B81BA214365870921436587FFFF", HexByte.ComposeNumber("*#12345678901234567890"));
+        }
+
+        [Fact]
+        public void ComposeADN_JoinsNameAndNumber()
+        {
+            Assert.Equal("4A6F686EFFFFFFFFFFFFFFFFFFFFFFFF038121F3FFFFFFFFFFFFFFFFFFFF", HexByte.ComposeADN("John", "123"));
+        }
     }
 }
