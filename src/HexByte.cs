@@ -73,9 +73,9 @@ namespace Hex2Byte
                 iByte = (value = iByte | bytes[p + pos] << (iBits = p % 7)) >> 7;
                 s += char.ConvertFromUtf32(0x7f & value);
                 // After every 7 bytes the carried bits form a complete eighth character, so 7
-                // bytes yield 8 characters. The loop reads len characters, so bytes must hold
-                // enough data from pos.
-                if (6== iBits)
+                // bytes yield 8 characters; it is added only while fewer than len characters have
+                // been read, so bytes must hold enough data from pos for len characters.
+                if (6== iBits && s.Length < len)
                 {
                     s += char.ConvertFromUtf32(iByte);
                     iByte = 0;

@@ -34,6 +34,7 @@ namespace Hex2Byte.Tests
             Assert.Equal("E8329BFD06", HexByte.BytesToHex(HexByte.Encode7bit("hello")));
             Assert.Equal("hello", HexByte.Decode7bit(HexByte.HexToBytes("E8329BFD06"), 0, 5));
             Assert.Equal("hello", HexByte.Decode7bit(HexByte.HexToBytes("00E8329BFD06"), 1, 5));
+            Assert.Equal("1234567", HexByte.Decode7bit(HexByte.Encode7bit("1234567"), 0, 7));
         }
 
         [Fact]
