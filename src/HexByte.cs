@@ -20,7 +20,7 @@ namespace Hex2Byte
             if (by != null)
             {
                 if ((length > 0) && (start < by.Length))
-                    Array.Copy(by, start, barray, 0, length);
+                    Array.Copy(by, start, barray, 0, Math.Min(length, by.Length - start));
             }
 
             return barray;

@@ -9,7 +9,8 @@ namespace Hex2Byte.Tests
         public void MakeArray_SlicesAndPadsWithZeros()
         {
             Assert.Equal(new byte[] { 2, 3, 4 }, HexByte.MakeArray(new byte[] { 1, 2, 3, 4, 5 }, 1, 3));
-            Assert.Equal(new byte[] { 1, 2 }, HexByte.MakeArray(new byte[] { 1, 2, 3 }, -1, 2));
+            Assert.Equal(new byte[] { 2, 3, 0, 0, 0 }, HexByte.MakeArray(new byte[] { 1, 2, 3 }, 1, 5));
+            Assert.Equal(new byte[] { 1, 2, 3, 0 }, HexByte.MakeArray(new byte[] { 1, 2, 3 }, -1, 4));
             Assert.Equal(new byte[] { 0, 0, 0 }, HexByte.MakeArray(null, 0, 3));
         }
 
