@@ -29,10 +29,8 @@ namespace Hex2Byte
         public static string BytesToHex(byte[] ba, int start, int length)
         {
             byte[] barray = MakeArray(ba, start, length);
-            string tail = "";
 
-
-            return string.Join("", Array.ConvertAll(barray, b => b.ToString("X2"))).TrimEnd(tail.ToCharArray());
+            return string.Join("", Array.ConvertAll(barray, b => b.ToString("X2")));
         }
 
         public static string BytesToHex(byte[] ba, int length)
